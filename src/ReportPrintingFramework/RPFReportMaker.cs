@@ -53,7 +53,7 @@ namespace ReportPrintingFramework
 	/// <summary>
 	/// Prints lines one under the other, each line's cells in columns across the width.
 	/// </summary>
-	public class RPFSection : ReportSection
+	internal class RPFSection : ReportSection
 	{
 		private Font m_font = new Font("Arial", 10f);
 		private int m_next;
