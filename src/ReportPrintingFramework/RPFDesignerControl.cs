@@ -67,6 +67,15 @@ namespace ReportPrintingFramework
 
 		public void SaveDocument()
 		{
+			if(m_filename == null)
+			{
+				using(SaveFileDialog dialog = new SaveFileDialog())
+				{
+					if(dialog.ShowDialog(this) != DialogResult.OK)
+						return;
+					m_filename = dialog.FileName;
+				}
+			}
 			m_document.Save(m_filename);
 		}
 

@@ -116,4 +116,29 @@ public class RPFTests
 			RPFDocument.Load(filename).Elements.ConvertAll(element => element.ToString()));
 		File.Delete(filename);
 	}
+
+	[Fact]
+	public void DesignerAsksWhereToSaveANewDocument()
+	{
+		string filename = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		RPFDesignerControl designer = new RPFDesignerControl();
+		designer.Variables = SampleVariables();
+		ListBox resources = (ListBox)designer.Controls["m_resources"];
+		resources.SelectedIndex = resources.FindStringExact("Variable: Sample var 1");
+		Raise(resources, "OnDoubleClick", EventArgs.Empty);
+		Timer timer = new Timer();
+		timer.Tick += delegate
+		{
+			// types the file name into the save dialog, as a user would
+			timer.Stop();
+			Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
+			dialog.ActiveControl.Text = filename;
+			dialog.AcceptButton.PerformClick();
+		};
+		timer.Start();
+		designer.SaveDocument();
+
+		Assert.Equal(new string[] { "Variable: Sample var 1" }, RPFDocument.Load(filename).Elements.ConvertAll(element => element.ToString()));
+		File.Delete(filename);
+	}
 }
