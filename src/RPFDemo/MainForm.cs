@@ -123,27 +123,22 @@ namespace ReportPrintingFrameworkDemo
 				Hashtable tables = new Hashtable();
 				// First table
 				System.Data.DataTable ds_table = new System.Data.DataTable();
-				DataColumnCollection columns = ds_table.Columns;
-				columns.AddRange(new DataColumn[] { new DataColumn("ID", System.Type.GetType("System.Int32")), 
+				ds_table.Columns.AddRange(new DataColumn[] { new DataColumn("ID", System.Type.GetType("System.Int32")), 
 						new DataColumn("NAME", System.Type.GetType("System.String")), 
 						new DataColumn("SURNAME", System.Type.GetType("System.String"))});
 
 				for(int i=0; i < 50; i++)
 				{
-					DataRowCollection rows = ds_table.Rows;
-					rows.Add(new object[] {i,string.Format("NAME {0}", i), string.Format("SURNAME {0}", i)});
+					ds_table.Rows.Add(new object[] {i,string.Format("NAME {0}", i), string.Format("SURNAME {0}", i)});
 				}
 				tables["Sample table 1"] = ds_table;
 				DataTable ds_table2 = new DataTable();
-				DataColumnCollection columns2 = ds_table2.Columns;
-				columns2.AddRange(new DataColumn[] {new DataColumn("DATE", System.Type.GetType("System.DateTime")), 
+				ds_table2.Columns.AddRange(new DataColumn[] {new DataColumn("DATE", System.Type.GetType("System.DateTime")), 
 						new DataColumn("LOCATION", System.Type.GetType("System.String"))});
 
-				DataRowCollection rows2 = ds_table2.Rows;
-				rows2.Add(new object[] {new DateTime(2007,12,25), "ROME"});
+				ds_table2.Rows.Add(new object[] {new DateTime(2007,12,25), "ROME"});
 
-				DataRowCollection rows3 = ds_table2.Rows;
-				rows3.Add(new object[] {new DateTime(2006,12,25), "FLORENCE"});
+				ds_table2.Rows.Add(new object[] {new DateTime(2006,12,25), "FLORENCE"});
 
 				tables["Sample table 2"] = ds_table2;
 
